@@ -370,7 +370,7 @@ public class GameManager_Script : MonoBehaviour
             InstantText.transform.parent = GameObject.Find("Score").transform;
             InstantText.transform.localPosition = new Vector2(100, 0);
             InstantText.GetComponent<RectTransform>().sizeDelta = new Vector2(112f, 100f);
-            
+            InstantText.GetComponent<InstantText_Script>().TextVal = price;
    
         }
         else
