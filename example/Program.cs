@@ -55,7 +55,8 @@ public static partial class Program
     static void Press(string target, string argument)
     {
         string[] Part = target.Split('.');
-        Type Type = typeof(LobbyManager_Script).Assembly.GetType(Part[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + Part[0]);
+        Type Type = typeof(LobbyManager_Script).Assembly.GetType(Part[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + Part[0])
+            ?? throw new Exception("no component " + Part[0]);
         MethodInfo Method = Type.GetMethods().First(m => m.Name == Part[1] && m.GetParameters().Length <= 1);
         object Owner = Method.IsStatic ? null : UnityEngine.Object.FindObjectOfType(Type) ?? throw new Exception(Part[0] + " is not on screen");
         Method.Invoke(Owner, BindingFlags.DoNotWrapExceptions, null, Method.GetParameters().Length == 0 ? null : new object[] { GameObject.Find(argument) }, null);
