@@ -16,6 +16,8 @@ public class PassengerDrop_Script : MonoBehaviour {
 		// Arrived once the planet's centre is within one more step.
 		if (Vector2.Distance(transform.position, CrashPlanet.transform.position) <= MoveSpeed * Time.deltaTime) {
 			Manager.ScoreAndGem(Data.StartPlanet, CrashPlanet, Data.PassengerTier);
+			// Shows the combo texts for a while.
+			Manager.ComboTextTime = 2f;
 			Destroy(gameObject);
 		}
 	}
