@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -20,8 +19,8 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         // The audio managers' singletons outlive their objects otherwise.
-        foreach (FieldInfo Field in typeof(LobbyManager_Script).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic)))
-            Field.SetValue(null, null);
+        foreach (Type Singleton in new[] { typeof(BgmAudioManager_Script), typeof(EffectAudioManager_Script) })
+            Singleton.GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Application.persistentDataPath = SaveDir;
         Program.Setup();
     }
@@ -46,11 +45,17 @@ public abstract class GameTest : IDisposable
         Parser.Save_UserValData(new UserValData { Coin = coin, Score = score, LastUseShip = 1, FirstTime = firstTime });
     }
 
-    // Through the lobby's go button; returns once the countdown is over.
-    protected GameManager_Script StartRound()
+    // Runs frames until the condition holds, a minute at the most.
+    protected static void Until(Func<bool> condition)
+    {
+        for (int Frame = 0; Frame < 3600 && !condition(); Frame++) Engine.Frame();
+        Assert.True(condition());
+    }
+
+    // Through the title and the lobby's go button; returns once the countdown is over.
+    protected void StartRound()
     {
         StartLobby();
         Run("press LobbyManager_Script.TouchStart", "wait 0.5", "press LobbyManager_Script.InGameGoBtn", "wait 3.5");
-        return Find<GameManager_Script>();
     }
 }

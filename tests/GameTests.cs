@@ -14,7 +14,7 @@ public class GameTests : GameTest
     // Puts the ship on the spot for the given time, as if it flew there.
     void Hold(Vector3 place, float seconds)
     {
-        for (float Time = 0; Time < seconds; Time += Engine.FrameTime)
+        for (float Elapsed = 0; Elapsed < seconds; Elapsed += Engine.FrameTime)
         {
             Ship.position = place;
             Engine.Frame();
@@ -34,13 +34,13 @@ public class GameTests : GameTest
         Assert.True(Find<LobbyManager_Script>().PadeOutPanel.activeSelf);
 
         List<string> Counts = new List<string>();
-        while (Application.loadedLevelName != "InGame_Scene") Engine.Frame();
-        while (!Manager.StartCheck)
+        Until(() => Application.loadedLevelName == "InGame_Scene");
+        Until(() =>
         {
-            Engine.Frame();
-            string Count = GameObject.Find("StartTimeImg")?.GetComponent<Image>().sprite.name;
+            string Count = GameObject.Find("StartTimeImg")?.GetComponent<Image>().sprite?.name;
             if (Count != null && !Counts.Contains(Count)) Counts.Add(Count);
-        }
+            return Manager.StartCheck;
+        });
         Assert.Equal(new[] { "Count_2", "Count_1", "Count_Go" }, Counts);
         Assert.InRange(Ship.position.y - GameObject.Find("Warp_Gate").transform.position.y + 0.8f, 6, 7);
         Assert.Equal(5, Manager.SlotList.Count);
@@ -66,7 +66,7 @@ public class GameTests : GameTest
     [Fact]
     public void LandingOrbitsFillsFreeSeatsWithPassengersForOtherPlanetsAndEscapeFreesTheShip()
     {
-        GameManager_Script Manager = StartRound();
+        StartRound();
         Planet_Script Planet = Manager.PlanetList[1];
         Land(Planet);
         Assert.False(Controller.FreeMove);
@@ -104,7 +104,7 @@ public class GameTests : GameTest
         int Fare = Convert.ToInt32(Distance * 10 * 1.2f);
 
         Land(To);
-        while (Manager.Score == 0) Engine.Frame();
+        Until(() => Manager.Score != 0);
         Assert.Equal(Fare, Manager.Score);
         Assert.Equal(6, Manager.ComboCheck);
         Assert.Equal(Fare, UnityEngine.Object.FindObjectsOfType<InstantText_Script>().Single().TextVal);
@@ -119,7 +119,7 @@ public class GameTests : GameTest
     [Fact]
     public void ComboTiersSetMultiplierStateMusicSoundAndBanner()
     {
-        GameManager_Script Manager = StartRound();
+        StartRound();
         BgmAudioManager_Script Bgm = Find<BgmAudioManager_Script>();
         Manager.ComboCheck = 4;
         Manager.ComboTextTime = 1;
@@ -142,7 +142,7 @@ public class GameTests : GameTest
     [Fact]
     public void FieldItemsGiveTimeGemsAndSpeed()
     {
-        GameManager_Script Manager = StartRound();
+        StartRound();
         FieldItem_Script Item = UnityEngine.Object.FindObjectsOfType<FieldItem_Script>()[0];
         float[] Before = { Manager.TimeCount, Manager.Gem };
         for (int Type = 1; Type <= 3; Type++)
@@ -166,7 +166,7 @@ public class GameTests : GameTest
     [Fact]
     public void AsteroidsAndTheCoverResetTheComboSlowAndShakeAndTheCoverDrainsTime()
     {
-        GameManager_Script Manager = StartRound();
+        StartRound();
         Manager.ComboCheck = 7;
         Hold(UnityEngine.Object.FindObjectsOfType<Asteroid_Script>()[0].transform.position, 0.1f);
         Assert.Equal(0, Manager.ComboCheck);
@@ -177,17 +177,17 @@ public class GameTests : GameTest
         Assert.False(Controller.FixCoverCrash);
 
         Manager.ComboCheck = 7;
-        float Time = Manager.TimeCount;
+        float TimeBefore = Manager.TimeCount;
         Hold(new Vector3(0, 23), 0.5f);
         Assert.Equal(0, Manager.ComboCheck);
-        Assert.InRange(Time - Manager.TimeCount, 24, 27);
+        Assert.InRange(TimeBefore - Manager.TimeCount, 24, 27);
     }
 
     [Fact]
     public void TimeUpWarnsShowsResultSavesAndRestartOrHomeFollow()
     {
         SaveVal(100, 300, 1);
-        GameManager_Script Manager = StartRound();
+        StartRound();
         Manager.TimeCount = 9;
         Run("wait 0.1");
         Assert.True(Manager.Warning30s.activeSelf);
@@ -197,16 +197,16 @@ public class GameTests : GameTest
         Run("wait 0.1");
         Assert.True(Manager.ResultUi.activeSelf);
         Assert.False(Manager.Warning30s.activeSelf);
-        Assert.Equal(0, UnityEngine.Time.timeScale);
+        Assert.Equal(0, Time.timeScale);
         Assert.Equal(new[] { "500", "40" }, new[] { Manager.ResultScoreText.text, Manager.ResultGemText.text });
         UserValData Saved = Parser.Read_UserValData();
         Assert.Equal(new[] { 140, 500, 1 }, new[] { Saved.Coin, Saved.Score, Saved.LastUseShip });
 
         Run("press GameManager_Script.ReStartBtn", "wait 3.5");
-        Assert.True(this.Manager.StartCheck && this.Manager.Score == 0);
-        this.Manager.Score = 50;
-        this.Manager.Gem = 5;
-        this.Manager.TimeCount = 0.01f;
+        Assert.True(Manager.StartCheck && Manager.Score == 0);
+        Manager.Score = 50;
+        Manager.Gem = 5;
+        Manager.TimeCount = 0.01f;
         Run("wait 0.1");
         Assert.Equal(new[] { 145, 500 }, new[] { Parser.Read_UserValData().Coin, Parser.Read_UserValData().Score });
 

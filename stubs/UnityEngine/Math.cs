@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     // Holds the turn about z in degrees.
@@ -73,8 +71,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random Source = new System.Random();
-        public static void InitState(int seed) => Source = new System.Random(seed);
+        static readonly System.Random Source = new System.Random();
 
         // The top is excluded, as in the engine.
         public static int Range(int min, int max) => min < max ? Source.Next(min, max) : min;
