@@ -150,11 +150,10 @@ namespace UnityEngine
         static void Physics()
         {
             Call("FixedUpdate");
-            foreach (GameObject o in Objects.Where(o => o.activeInHierarchy).ToArray())
-                foreach (Rigidbody2D body in o.components.OfType<Rigidbody2D>()) o.transform.position += (Vector3)(body.velocity * FixedTime);
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.transform.position += (Vector3)(body.velocity * FixedTime);
 
             // Trigger messages between overlapping circles, where one side has a Rigidbody2D.
-            Collider2D[] colliders = Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToArray();
+            Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray();
             bool[] moving = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToArray();
             HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Length; i++)
