@@ -70,9 +70,17 @@ public static partial class Program
         Transform Root = (GameObject.Find("Lobby_Scene") ?? GameObject.Find("In-Game_UI")).transform;
         Console.WriteLine("on screen: " + string.Join(", ", Enumerable.Range(0, Root.childCount).Select(Root.GetChild)
             .Where(c => c.gameObject.activeSelf && !c.GetComponent<Text>()).Select(c => c.name)));
+        GameObject Ships = GameObject.Find("CargoShip_Img");
+        if (Ships != null)
+            Console.WriteLine("cargo ships: " + string.Join(", ", Enumerable.Range(0, Ships.transform.childCount).Select(Ships.transform.GetChild)
+                .Select(s => s.name + (s.GetComponent<Image>().color.r == 1 ? " lit" : " dark") + (s.GetChild(0).GetComponent<Image>().enabled ? " new" : ""))));
 
         GameController_Script Controller = UnityEngine.Object.FindObjectOfType(typeof(GameController_Script)) as GameController_Script;
         if (Controller == null) return;
+        Console.WriteLine("planets: " + string.Join(", ", Controller.Manager.PlanetList.Select(p => p.name + " type " + p.PlanetType + " at " + (Vector2)p.transform.position)));
+        Console.WriteLine("asteroids at " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Asteroid_Script>().Select(a => (Vector2)a.transform.position)));
+        Console.WriteLine("field items: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<FieldItem_Script>().Where(i => i.ItemType != 0)
+            .Select(i => i.name + " type " + i.ItemType + " at " + (Vector2)i.transform.position)));
         Console.WriteLine("ship at " + (Vector2)Controller.Ship.transform.position + ", heading " + Controller.Ship.transform.eulerAngles.z.ToString("0")
             + " degrees from up, counter-clockwise, " + (Controller.FreeMove ? "flying" : "orbiting " + Controller.CrashPlanet.name));
         Console.WriteLine("seats: " + string.Join(", ", Controller.Manager.SlotList.Select(s => s.Data == null ? "empty" : "to planet " + s.Data.PassengerType + " tier " + s.Data.PassengerTier)));
