@@ -73,7 +73,7 @@ public static partial class Program
         GameObject Ships = GameObject.Find("CargoShip_Img");
         if (Ships != null)
             Console.WriteLine("cargo ships: " + string.Join(", ", Enumerable.Range(0, Ships.transform.childCount).Select(Ships.transform.GetChild)
-                .Select(s => s.name + (s.GetComponent<Image>().color.r == 1 ? " lit" : " dark") + (s.GetChild(0).GetComponent<Image>().enabled ? " new" : ""))));
+                .Select(s => s.name + (s.GetComponent<Image>().color.r == 1 ? " lit" : " dark") + (s.GetChild(0).gameObject.activeSelf && s.GetChild(0).GetComponent<Image>().enabled ? " new" : ""))));
 
         GameController_Script Controller = UnityEngine.Object.FindObjectOfType(typeof(GameController_Script)) as GameController_Script;
         if (Controller == null) return;
