@@ -30,7 +30,8 @@ public class XmlParsing_Script
         }
 
         List<UserShipData> UserShipData = new List<UserShipData>();
-        for (int ArrayNum = 1; ArrayNum < ReadShipData().Count; ArrayNum++)
+        int ShipCount = ReadShipData().Count;
+        for (int ArrayNum = 1; ArrayNum < ShipCount; ArrayNum++)
         {
             UserShipData Data = new UserShipData();
             Data.Have = ArrayNum == 1 ? 1 : 0;
