@@ -386,10 +386,11 @@ public class LobbyManager_Script : MonoBehaviour {
 	}
 
 	public void AdsRsult() {
-		// Rewarded ad grants 1500 coins and records the reward time, then saves and reloads the
-		// display.
+		// Rewarded ad grants 1500 coins and records the reward time and the ship in use, then saves
+		// and reloads the display.
 		UserValData.Coin += 1500;
 		UserValData.LastRewardTime = System.DateTime.Now;
+		UserValData.LastUseShip = UseShipNum;
 		SaveUserValData();
 		ValSet();
 	}
