@@ -212,7 +212,7 @@ public class LobbyManager_Script : MonoBehaviour {
 				}	
 			}
 
-			CargoCehckImgSetting();
+			CargoCheckImgSetting();
 		}
 	}
 
@@ -313,10 +313,10 @@ public class LobbyManager_Script : MonoBehaviour {
 		// DummyUseShipNum holds the ship last inspected in CargoShipBtn.
 		UseShipNum = DummyUseShipNum;
 		SelectShip.GetComponent<SelectShip_Script>().SelectBtn.SetActive(false);
-		CargoCehckImgSetting();
+		CargoCheckImgSetting();
 	}
 
-	public void CargoCehckImgSetting() {
+	public void CargoCheckImgSetting() {
 		SelectCheck.transform.position = CargoShipImg[UseShipNum - 1].gameObject.transform.position;
 		// Places the check mark 90 local units above the selected slot.
 		SelectCheck.transform.localPosition = new Vector3(SelectCheck.transform.localPosition.x, SelectCheck.transform.localPosition.y + 90);
@@ -385,7 +385,7 @@ public class LobbyManager_Script : MonoBehaviour {
 		Parser.Save_UserValData(UserValData);
 	}
 
-	public void AdsRsult() {
+	public void AdsResult() {
 		// Rewarded ad grants 1500 coins and records the reward time and the ship in use, then saves
 		// and reloads the display.
 		UserValData.Coin += 1500;

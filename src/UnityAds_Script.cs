@@ -122,7 +122,7 @@ public class UnityAds_Script : MonoBehaviour
         // Only a fully watched ad grants the reward. Skipped or failed results give nothing.
         if (_result == ShowResult.Finished)
         {
-            Manager.AdsRsult();
+            Manager.AdsResult();
         }
         m_bClicked = false;
     }
