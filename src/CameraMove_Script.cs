@@ -5,7 +5,7 @@ public class CameraMove_Script : MonoBehaviour
     public GameManager_Script Manager;
     public GameObject Ship;
 
-    private Transform AT;
+    private Transform Target;
     public Vector3 ShakeCameraPos;
     public float ShakePower = 3f;
     
@@ -15,7 +15,7 @@ public class CameraMove_Script : MonoBehaviour
 
     void Start ()
     {
-        AT = Ship.transform;
+        Target = Ship.transform;
 	}
 
     // Update is called once per frame
@@ -33,7 +33,7 @@ public class CameraMove_Script : MonoBehaviour
     {
         if (Manager.StartCheck == true)
         {
-            ResetAT();
+            ResetTarget();
             if (Manager.CrashCoverCheck == true)
             {
 
@@ -51,12 +51,12 @@ public class CameraMove_Script : MonoBehaviour
                 // The offset radius is ShakePower / 10, so at most 0.3 units at first, shrinking
                 // toward zero.
                 ShakeCameraPos = Random.insideUnitCircle * ShakePower / 10;
-                gameObject.transform.position = new Vector3(ShakeCameraPos.x + AT.position.x, ShakeCameraPos.y + AT.position.y, transform.position.z);
-                transform.position = new Vector3(ShakeCameraPos.x + AT.position.x, ShakeCameraPos.y + AT.position.y, transform.position.z);
+                gameObject.transform.position = new Vector3(ShakeCameraPos.x + Target.position.x, ShakeCameraPos.y + Target.position.y, transform.position.z);
+                transform.position = new Vector3(ShakeCameraPos.x + Target.position.x, ShakeCameraPos.y + Target.position.y, transform.position.z);
             }
             else
             {
-                transform.position = new Vector3(AT.position.x, AT.position.y, transform.position.z);
+                transform.position = new Vector3(Target.position.x, Target.position.y, transform.position.z);
             }
         }
         else
@@ -66,9 +66,9 @@ public class CameraMove_Script : MonoBehaviour
         }
     }
 
-    public void ResetAT()
+    public void ResetTarget()
     {
-        AT = Ship.transform;
+        Target = Ship.transform;
 
     }
 }
