@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 
 /// <summary>
 /// Screen-edge marker pointing from the ship toward a planet, scaled and hidden by distance.
@@ -54,8 +53,8 @@ public class Navigation_Script : MonoBehaviour {
 			DirectionImg.color = new Color(1, 1, 1, 1);
 			// Linear scale: at 6 units it is 1.1263 - 0.12 = 1.0063, and at 25 units 1.1263 - 0.5
 			// = 0.6263, close to the far scale.
-			float FloatDistance = (-0.0002f * Convert.ToSingle(Vector2.Distance (Ship.transform.position, PlanetPos.position) * 100) + 1.1263f);
-			PlanetImgObj.GetComponent<RectTransform> ().localScale = new Vector3 (FloatDistance, FloatDistance, 1.0f);
+			float DistanceScale = (-0.0002f * (Vector2.Distance (Ship.transform.position, PlanetPos.position) * 100) + 1.1263f);
+			PlanetImgObj.GetComponent<RectTransform> ().localScale = new Vector3 (DistanceScale, DistanceScale, 1.0f);
 		}
 	}
 }
