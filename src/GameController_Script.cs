@@ -111,7 +111,7 @@ public class GameController_Script : MonoBehaviour
                 // An angle over 90 degrees means the heading points toward the planet. The turn
                 // flips between inward and outward headings, keyed to the planet's Direction sign.
                 // A Direction of 0 always turns forward.
-                if (Vector2.Angle((Vector2)(Front.transform.position - Core.transform.position), (Vector2)(Ship.transform.position - CrashPlanet.transform.position)) > 90)
+                if (Vector2.Angle(Front.transform.position - Core.transform.position, Ship.transform.position - CrashPlanet.transform.position) > 90)
                 {
                     if (CrashPlanet.GetComponent<Planet_Script>().Direction > 0)
                     {

@@ -106,7 +106,7 @@ public class GameManager_Script : MonoBehaviour
             //좌석 위치
             Slot.transform.parent = GameObject.Find("Passenger_Slot").transform;
             // Seats are laid out 95 units apart from the left.
-            Slot.transform.localPosition = new Vector2((float)( i * 95), 0);
+            Slot.transform.localPosition = new Vector2(i * 95, 0);
 
             //좌석 초기화
             Slot.GetComponent<PassengerSlot_Script>().DataReset();
