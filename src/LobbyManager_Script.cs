@@ -182,14 +182,14 @@ public class LobbyManager_Script : MonoBehaviour {
 
 			// Children are assumed to alternate ship image, "new" badge, ship image, badge..., so
 			// even indices are ships and odd are badges.
-			Image[] DummyArray = GameObject.Find("CargoShip_Img").GetComponentsInChildren<Image>();
+			Image[] CargoImgArray = GameObject.Find("CargoShip_Img").GetComponentsInChildren<Image>();
 
-			for (int ArrayNum = 0 ; ArrayNum < DummyArray.Length ; ArrayNum += 2) {
-				CargoShipImg.Add(DummyArray[ArrayNum]);
+			for (int ArrayNum = 0 ; ArrayNum < CargoImgArray.Length ; ArrayNum += 2) {
+				CargoShipImg.Add(CargoImgArray[ArrayNum]);
 			}
 
-			for (int ArrayNum = 1 ; ArrayNum < DummyArray.Length ; ArrayNum += 2) {
-				CargoShipNewImg.Add(DummyArray[ArrayNum]);
+			for (int ArrayNum = 1 ; ArrayNum < CargoImgArray.Length ; ArrayNum += 2) {
+				CargoShipNewImg.Add(CargoImgArray[ArrayNum]);
 			}
 
 			// ShipData index 0 is not a collectable ship, so cargo slot n shows ShipData/ShipImg
@@ -273,7 +273,7 @@ public class LobbyManager_Script : MonoBehaviour {
 		CompleteShipCount.text = Convert.ToString((HaveCommonShipCount + HaveUnCommonShipCount + HaveRareShipCount + HaveEpicShipCount) * 100 / (CommonShipCount + UnCommonShipCount + RareShipCount + EpicShipCount)) + "%";
 	}
 
-	public int DummyUseShipNum;
+	public int InspectShipNum;
 
 	public void CargoShipBtn(GameObject BtnObject) {
 		// Unowned ships are tinted black (r = 0), so only owned, white-tinted slots respond.
@@ -292,8 +292,8 @@ public class LobbyManager_Script : MonoBehaviour {
 				,ShipData[Convert.ToInt32(BtnObject.name)].ShipSeatCount
 				,ShipData[Convert.ToInt32(BtnObject.name)].ShipRating);
 
-			DummyUseShipNum = Convert.ToInt32(BtnObject.name);
-			if(UseShipNum == DummyUseShipNum) {
+			InspectShipNum = Convert.ToInt32(BtnObject.name);
+			if(UseShipNum == InspectShipNum) {
 				SelectShip.GetComponent<SelectShip_Script>().SelectBtn.SetActive(false);
 			}
 			else {
@@ -310,8 +310,8 @@ public class LobbyManager_Script : MonoBehaviour {
 	public void CargoShipSelectBtn() {
 		EffectAudioManager.PlaySoundOneShot (EffectAudioManager.EffectSoundList [1]);
 
-		// DummyUseShipNum holds the ship last inspected in CargoShipBtn.
-		UseShipNum = DummyUseShipNum;
+		// InspectShipNum holds the ship last inspected in CargoShipBtn.
+		UseShipNum = InspectShipNum;
 		SelectShip.GetComponent<SelectShip_Script>().SelectBtn.SetActive(false);
 		CargoCheckImgSetting();
 	}

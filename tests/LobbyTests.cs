@@ -60,7 +60,7 @@ public class LobbyTests : GameTest
 
         // An unowned ship does not respond.
         Run("press LobbyManager_Script.CargoShipBtn 3");
-        Assert.Equal(0, Lobby.DummyUseShipNum);
+        Assert.Equal(0, Lobby.InspectShipNum);
 
         Run("press LobbyManager_Script.CargoShipBtn 8");
         Assert.Equal(new[] { "1", "3", "4", "2" }, new[] { "Speed", "Steering", "Seat", "Rating" }.Select(n => Text(n).text));
