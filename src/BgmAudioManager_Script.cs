@@ -15,7 +15,7 @@ public class BgmAudioManager_Script : MonoBehaviour
     public int ShipImgNum;
     public float ShipSpeed;
     public float ShipSteering;
-    public float shipOrbitSteering;
+    public float ShipOrbitSteering;
 
     public int ShipSeat;
 

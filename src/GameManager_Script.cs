@@ -92,7 +92,7 @@ public class GameManager_Script : MonoBehaviour
 
 		Controller.ShipMoveSpeed = BgmAudioManager.ShipSpeed;
 		Controller.ShipRotateSpeed = BgmAudioManager.ShipSteering;
-		Controller.ShipOrbitRotateSpeed = BgmAudioManager.shipOrbitSteering;
+		Controller.ShipOrbitRotateSpeed = BgmAudioManager.ShipOrbitSteering;
 		MaxPassengerSeat = BgmAudioManager.ShipSeat;
 
         //생성할 좌석 개수.

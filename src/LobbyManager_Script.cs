@@ -162,7 +162,7 @@ public class LobbyManager_Script : MonoBehaviour {
 		// Ship tiers in ShipData are 1-based, while ShipTierVal is 0-based, hence the "- 1".
 		BgmAudioManager.ShipSpeed = ShipTierVal[ShipData[UseShipNum].ShipSpeed - 1].SpeedVal;
 		BgmAudioManager.ShipSteering = ShipTierVal[ShipData[UseShipNum].ShipSteering - 1].SteeringVal;
-		BgmAudioManager.shipOrbitSteering = ShipTierVal[ShipData[UseShipNum].ShipOrbitSteering - 1].OrbitSteeringVal;
+		BgmAudioManager.ShipOrbitSteering = ShipTierVal[ShipData[UseShipNum].ShipOrbitSteering - 1].OrbitSteeringVal;
 		BgmAudioManager.ShipSeat = ShipTierVal[ShipData[UseShipNum].ShipSeatCount - 1].SeatVal;
 		BgmAudioManager.UserValData = UserValData;
 		

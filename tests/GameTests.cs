@@ -30,7 +30,7 @@ public class GameTests : GameTest
         Find<LobbyManager_Script>().UseShipNum = 8;
         Run("press LobbyManager_Script.InGameGoBtn");
         BgmAudioManager_Script Bgm = Find<BgmAudioManager_Script>();
-        Assert.Equal(new[] { 8f, 2.5f, 90, 135, 5 }, new[] { Bgm.ShipImgNum, Bgm.ShipSpeed, Bgm.ShipSteering, Bgm.shipOrbitSteering, Bgm.ShipSeat });
+        Assert.Equal(new[] { 8f, 2.5f, 90, 135, 5 }, new[] { Bgm.ShipImgNum, Bgm.ShipSpeed, Bgm.ShipSteering, Bgm.ShipOrbitSteering, Bgm.ShipSeat });
         Assert.True(Find<LobbyManager_Script>().PadeOutPanel.activeSelf);
 
         List<string> Counts = new List<string>();
